@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AchievementsScreen : UIScreen {
+
+	public override void Enable()
+	{
+		if (uiParent != null) {
+			uiParent.SetActive(true);
+		}
+	}
+	
+	public override void Disable()
+	{
+		if (uiParent != null) {
+			uiParent.SetActive(false);
+		}
+	}
+
+	public void BackClicked()
+	{
+		MainMenuManager.Instance.PreviousScreen();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using GameServer.Common;
+using GameServer.Common.APIInterface;
+
+public class EmailUsedScreen : MonoBehaviour {
+	
+	public void enabled(bool bEnabled){
+		NGUITools.SetActive(this.gameObject,bEnabled);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using GameServer.Common;
+using GameServer.Common.APIInterface;
+
+public class NotAvailableScreen : MonoBehaviour {
+
+	public void enabled(bool bEnabled){
+		NGUITools.SetActive(this.gameObject,bEnabled);
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnlinePlayer : Player
+{
+    public OnlinePlayer(GameObject goPlayer, string sName ) {
+        this.goPlayer = goPlayer;
+        this.sName = sName;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SkipIntroButton : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+}

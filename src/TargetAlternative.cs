@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TargetAlternative 
+{
+	public Vector3 Target = new Vector3();
+	public float Distance;
+}

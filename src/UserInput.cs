@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UserInput : MonoBehaviour {
+
+	public int iIndex;
+
+	public DetailsScreen ParentItem;
+}
