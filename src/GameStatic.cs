@@ -1,10 +1,7 @@
-using Assets.Scripts.Login;
-using GameServer.Common.DataContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class GameStatic
 {

@@ -34,7 +34,7 @@ public class GameUtilities : Singleton<GameUtilities>
 
     public void SpawnClubInPlayersHands(Player player, GolfClubData clubData)
     {
-
+        player.goPlayer.GetComponent<PlayerCharacter>().StartPreSwingIdle(clubData.type);
     }
 
     public GolfClubData GetDriver()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mediations;
 
 public class HeightGrid : MonoBehaviour 
 {

@@ -90,7 +90,7 @@ public class MiniMapIndicator : MonoBehaviour
 
         for (int i = 0; i < GameStatic.players.Count; i++)
         {
-            if (GameStatic.players[i].otType == OwnerType.human)
+            if (GameStatic.players[i].otType == OpponentSelector.OpponentType.Local)
             {
                 iPlayersSelected[GameStatic.players[i].iID] = true;
             }
@@ -171,7 +171,7 @@ public class MiniMapIndicator : MonoBehaviour
 
         for (int i = 0; i < GameStatic.players.Count; i++)
         {
-            if (GameStatic.players[i].otType == OwnerType.human)
+            if (GameStatic.players[i].otType == OpponentSelector.OpponentType.Local)
             {
                 // Get the position of the player's ball on the course
                 Vector3 vCourseCoord = GameStatic.players[i].golfBallPosition;

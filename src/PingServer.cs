@@ -41,7 +41,7 @@ public class PingServer : MonoBehaviour {
 
 		var client = new GameServer.Common.APIInterface.ClientInterface(GameServer.Common.EPlatform.Android,
 			string.Empty,
-			new System.Uri("http://203.0.113.10/service.aspx"));
+			new System.Uri(GameStatic.ConnectionURI));
 
 		ChangeNumber(6);
 		

@@ -1,0 +1,1 @@
+public enum GolfClubType {Driver, Wood, Iron, Wedge, Putter}

@@ -1,0 +1,1 @@
+public enum GroundType {None, NotAssigned, Undefined, TeeBox, Fairway, Rough, Green, Sand, Forest}

@@ -1,0 +1,6 @@
+public class HoleInfo : Singleton<HoleInfo>
+{
+	public int holeNumber;
+	public int par;
+	public float fMinimapX;
+}
