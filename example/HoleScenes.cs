@@ -14,24 +14,24 @@ public static class HoleScenes
 	static Transform tTeeReference;
 
 	// Ground tiles, tops at y = 0, none overlapping: ground type, x from, x to, z from, z to.
-	static readonly object[][] tiles =
+	static readonly (GroundType type, float x0, float x1, float z0, float z1)[] tiles =
 	{
-		new object[] { GroundType.TeeBox, -40f, 40f, -30f, 30f },
-		new object[] { GroundType.Fairway, -620f, -40f, -60f, 60f },
-		new object[] { GroundType.Green, -780f, -620f, -60f, 60f },
-		new object[] { GroundType.Sand, -720f, -660f, -110f, -60f },
-		new object[] { GroundType.Rough, 40f, 100f, -200f, 200f },
-		new object[] { GroundType.Rough, -900f, -780f, -200f, 200f },
-		new object[] { GroundType.Rough, -780f, 40f, 60f, 200f },
-		new object[] { GroundType.Rough, -40f, 40f, 30f, 60f },
-		new object[] { GroundType.Rough, -40f, 40f, -60f, -30f },
-		new object[] { GroundType.Rough, -780f, 40f, -200f, -110f },
-		new object[] { GroundType.Rough, -780f, -720f, -110f, -60f },
-		new object[] { GroundType.Rough, -660f, 40f, -110f, -60f },
-		new object[] { GroundType.Forest, -1400f, -900f, -700f, 700f },
-		new object[] { GroundType.Forest, 100f, 600f, -700f, 700f },
-		new object[] { GroundType.Forest, -900f, 100f, -700f, -200f },
-		new object[] { GroundType.Forest, -900f, 100f, 200f, 700f },
+		(GroundType.TeeBox, -40, 40, -30, 30),
+		(GroundType.Fairway, -620, -40, -60, 60),
+		(GroundType.Green, -780, -620, -60, 60),
+		(GroundType.Sand, -720, -660, -110, -60),
+		(GroundType.Rough, 40, 100, -200, 200),
+		(GroundType.Rough, -900, -780, -200, 200),
+		(GroundType.Rough, -780, 40, 60, 200),
+		(GroundType.Rough, -40, 40, 30, 60),
+		(GroundType.Rough, -40, 40, -60, -30),
+		(GroundType.Rough, -780, 40, -200, -110),
+		(GroundType.Rough, -780, -720, -110, -60),
+		(GroundType.Rough, -660, 40, -110, -60),
+		(GroundType.Forest, -1400, -900, -700, 700),
+		(GroundType.Forest, 100, 600, -700, 700),
+		(GroundType.Forest, -900, 100, -700, -200),
+		(GroundType.Forest, -900, 100, 200, 700),
 	};
 
 	// Drag added per second while the ball touches each kind of ground (GolfBall.dragIncreaseFactorsOverGroundType).
@@ -183,13 +183,11 @@ public static class HoleScenes
 		GameObject course = Build.Obj("Course", null);
 		Dictionary<GroundType, PhysicMaterial> materials = new Dictionary<GroundType, PhysicMaterial>();
 		foreach (GroundType type in dragFactors.Keys) materials[type] = new PhysicMaterial(type.ToString());
-		foreach (object[] tile in tiles)
+		foreach (var tile in tiles)
 		{
-			GroundType type = (GroundType)tile[0];
-			float x0 = (float)tile[1], x1 = (float)tile[2], z0 = (float)tile[3], z1 = (float)tile[4];
-			BoxCollider box = Box(type.ToString(), course, new Vector3(x0, -10, z0), new Vector3(x1, 0, z1));
+			BoxCollider box = Box(tile.type.ToString(), course, new Vector3(tile.x0, -10, tile.z0), new Vector3(tile.x1, 0, tile.z1));
 			box.gameObject.layer = Layers.groundLayer;
-			box.sharedMaterial = materials[type];
+			box.sharedMaterial = materials[tile.type];
 		}
 
 		// water beside the fairway, on the right: a trigger reaching a little above the ground

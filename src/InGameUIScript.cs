@@ -33,6 +33,7 @@ public class InGameUIScript : MonoBehaviour
 	public void SetUpGameUI()
 	{
 		NGUITools.SetActive(goHUD, true);
+		SetGolfBallButton(false); // shown when the first swing may begin
 		gipcInfoPanel.Enable();
 		gipcInfoPanel.Initialise();
 		mmiMiniMap.Initialise();
@@ -71,17 +72,6 @@ public class InGameUIScript : MonoBehaviour
 	public void ShowPauseMenu(bool bShow)
 	{
 		NGUITools.SetActive(goPauseMenu, bShow);
-	}
-
-	// pause menu buttons
-	public void Pause()
-	{
-		GameManager.Instance.ShowInGamePauseMenu(true);
-	}
-
-	public void Resume()
-	{
-		GameManager.Instance.ShowInGamePauseMenu(false);
 	}
 
 	public void ResetShotButton()

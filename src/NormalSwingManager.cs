@@ -153,7 +153,6 @@ public class NormalSwingManager : SwingManager {
 							(GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.y - GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.x);
 		
 		
-		perfectPower = 0.610034796577882f;
 		Debug.Log("desiredPower: " + perfectPower);
 		GameManager.Instance.ShootGolfBallWithPowerAndAccuracy(perfectPower, 0f);
 	}

@@ -26,7 +26,10 @@ namespace UnityEngine
 			else Input.keys.Remove(key);
 		}
 
-		public static void SetMouseButton(int button, bool held) { Input.mouse[button] = held; }
+		public static void SetMouseButton(int button, bool held)
+		{
+			if (button >= 0 && button < 3) Input.mouse[button] = held;
+		}
 		public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 		public static void PressGUIButton(string caption) { Engine.pressedCaption = caption; }
@@ -106,8 +109,10 @@ namespace UnityEngine
 
 		internal static void LogException(Exception e) { Debug.Write(LogType.Exception, e); }
 
+		// as Unity's: no message reaches an inactive object
 		internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
 		{
+			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed) Send((MonoBehaviour)c, name, arg, hasArg);
 		}
@@ -198,7 +203,7 @@ namespace UnityEngine
 				}
 				if (comp.awoken) comp.EngineDestroy();
 				comp.destroyed = true;
-				comp.go.components.Remove(comp);
+				comp.go.components.RemoveAll(c => ReferenceEquals(c, comp));
 				foreach (Coroutine c in coroutines)
 					if (ReferenceEquals(c.owner, comp)) c.done = true;
 			}
