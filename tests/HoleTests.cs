@@ -74,6 +74,7 @@ public class HoleTests : GameTest
 	{
 		StartOpen();
 		Run("click GolfBall", "wait 0.2", "click Swing", "click Swing");
+		Assert.Contains("sound: BadShot", Run("wait 1", "look"));
 		Assert.True(WaitFor(() => log.ToString().Contains("Water Hazard!"), 10));
 		string splash = Run("look");
 		Assert.Matches("sound: Splash(Slow|Fast)", splash);
