@@ -50,8 +50,14 @@ public class HoleTests : GameTest
 		Run("touch 900 300 0.5");
 		Assert.InRange(Current.AimedPosition.z, aim.z - 2, aim.z + 2);
 
-		Swing(0.33f, 0.5f);
-		Run("wait 1.5");
+		FloatBar power = GameObject.Find("PowerBar").GetComponent<FloatBar>(), accuracy = GameObject.Find("AccuracyBar").GetComponent<FloatBar>();
+		Run("click GolfBall", "wait 0.33");
+		Assert.True(power.enabled && !accuracy.enabled);
+		Run("click Swing", "wait 0.5");
+		Assert.True(!power.enabled && accuracy.enabled);
+		Assert.Equal(0, Current.shotCount);
+		Run("click Swing", "wait 1.5");
+		Assert.Equal(1, Current.shotCount);
 		Assert.True(UnityEngine.Object.FindObjectOfType<BallFlightCameraController>().enabled);
 		camera = Camera.main.transform.position;
 		Assert.True(GameManager.Instance.golfBall.transform.position.y > 5);
@@ -63,7 +69,9 @@ public class HoleTests : GameTest
 		Assert.Contains("ClubLabel: Putter", onGreen);
 		Assert.Contains("ShotsLabel: Shots: 1", onGreen);
 
-		Run("click GolfBall", "click Putt");
+		Run("click GolfBall");
+		Assert.True(GameObject.Find("PuttPowerBar").GetComponent<FloatBar>().enabled);
+		Run("click Putt");
 		Assert.True(WaitFor(() => log.ToString().Contains("Golf ball entered hole"), 5));
 		Assert.Contains(EngineHost.SceneObjects(), o => o.GetComponent<AudioSource>() != null && o.GetComponent<AudioSource>().clip.name.StartsWith("Hole"));
 		Assert.True(WaitFor(() => Application.loadedLevelName == "Hole1", 1));
