@@ -1,4 +1,4 @@
-// Stand-in game server: `GameServer [--urls http://127.0.0.1:5080/] [--competition FILE]`, runs until killed, Ctrl+C or stdin (a pipe) closes.
+// Stand-in game server: `GameServer [--urls http://127.0.0.1:5080/] [--competition FILE]`, runs until killed or Ctrl+C.
 using System;
 using System.IO;
 using System.Threading;
@@ -24,21 +24,12 @@ namespace GameServer
                 var done = new ManualResetEventSlim();
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; done.Set(); };
                 AppDomain.CurrentDomain.ProcessExit += (s, e) => done.Set();
-                if (StdinIsPipe())
-                    new Thread(() => { while (Console.In.ReadLine() != null) { } done.Set(); }) { IsBackground = true }.Start();
 
                 host.Start();
                 Console.WriteLine("GameServer listening on " + host.Prefix + " (competition: " + file + ")");
                 done.Wait();
             }
             return 0;
-        }
-
-        // Background jobs get /dev/null as stdin, which must not stop the server; only a closed pipe does.
-        static bool StdinIsPipe()
-        {
-            try { return new FileInfo("/proc/self/fd/0").LinkTarget?.StartsWith("pipe:") == true; }
-            catch (Exception) { return false; }
         }
     }
 }

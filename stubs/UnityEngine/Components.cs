@@ -79,12 +79,6 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName)
-		{
-			float value;
-			return floats.TryGetValue(propertyName, out value) ? value : 0f;
-		}
 	}
 
 	public class Mesh : Object
