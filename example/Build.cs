@@ -109,7 +109,7 @@ public static class Build
 		{
 			AnimationClip clip = new AnimationClip();
 			clip.name = clipName;
-			clip.length = clipName.Contains("Idle") ? 2f : 1.2f;
+			EngineHost.SetLength(clip, clipName.Contains("Idle") ? 2f : 1.2f);
 			pc.anim.AddClip(clip, clipName);
 		}
 		return pc;

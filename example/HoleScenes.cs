@@ -445,7 +445,7 @@ public static class HoleScenes
 	static GameObject ParticlePrefab(string name)
 	{
 		GameObject go = Build.Obj(name, null);
-		go.AddComponent<ParticleSystem>().duration = 0.5f;
+		EngineHost.SetDuration(go.AddComponent<ParticleSystem>(), 0.5f);
 		EngineHost.MarkAsset(go);
 		return go;
 	}

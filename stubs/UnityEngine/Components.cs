@@ -158,7 +158,7 @@ namespace UnityEngine
 		double startTime;
 
 		public bool playOnAwake { get; set; } = true;
-		public float duration { get; set; } = 1f;
+		public float duration { get; internal set; } = 1f;
 		public bool isPlaying { get { return playing && Time.now - startTime < duration; } }
 
 		// the particles last set
@@ -184,7 +184,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; internal set; }
 	}
 
 	[Serializable]

@@ -37,6 +37,9 @@ namespace UnityEngine
 		public static void SetPrefsFile(string path) { PlayerPrefs.SetFile(path); }
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 		public static void SetEditor(bool isEditor) { Application.isEditor = isEditor; }
+		// what a scene file holds and Unity's scripting interface only reads
+		public static void SetLength(AnimationClip clip, float length) { clip.length = length; }
+		public static void SetDuration(ParticleSystem particles, float duration) { particles.duration = duration; }
 
 		public static IEnumerable<GameObject> SceneObjects()
 		{
