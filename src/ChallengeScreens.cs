@@ -121,9 +121,9 @@ public class ChallengeScreens : UIScreen {
 		if(iError == 0)
 		{
 			GameStatic.cdChallengeData = new ChallengeData();
-			GameStatic.cdChallengeData.sName = sName;
-			GameStatic.cdChallengeData.sSurname = sSurname;
-			GameStatic.cdChallengeData.sEmail = sEmail;
+			GameStatic.cdChallengeData.sName = sName.EndsWith("|") ? sName.Remove(sName.Length-1,1) : sName;
+			GameStatic.cdChallengeData.sSurname = sSurname.EndsWith("|") ? sSurname.Remove(sSurname.Length-1,1) : sSurname;
+			GameStatic.cdChallengeData.sEmail = sEmail.EndsWith("|") ? sEmail.Remove(sEmail.Length-1,1) : sEmail;
 
 			SetChallengeScreen(ChallengeScreenType.Connecting);
 

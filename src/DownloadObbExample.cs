@@ -107,6 +107,7 @@ public class DownloadObbExample : MonoBehaviour
 		
 		if(www.error != null){
 			Debug.Log("wwww error " + www.error);
+			SetErrorMessage();
 		}               
 		else{
 			Debug.Log("Level Count: " + Application.levelCount);

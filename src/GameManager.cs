@@ -516,6 +516,10 @@ public class GameManager : Singleton<GameManager>
                     golfBallSleepThresholdTriggerTimer += Time.deltaTime;
                 }
             }
+            else
+            {
+                golfBallSleepThresholdTriggerTimer = 0;
+            }
 
             if (golfBallSleepThresholdTriggerTimer >= golfBallSleepThresholdTriggerDuration)
             {

@@ -93,6 +93,10 @@ public class GameStatic
                     PlayerPrefConstants.ResetTAO();
                     ProcessWinner();
                 }
+                else if (tournament == Tournament.World)
+                {
+                    ProcessWinner();
+                }
             }
         }
         else

@@ -13,7 +13,8 @@ public class GameUtilities : Singleton<GameUtilities>
 
     public AllowedClubTypesOnGroundTypes GetAllowedClubTypesOnGroundType(GroundType groundType)
     {
-        return allowedClubTypesOnGroundTypes.Find(x => x.groundType == groundType);
+        // no entry: every club is allowed, as IsAllowedClubTypeOnGroundType answers
+        return allowedClubTypesOnGroundTypes.Find(x => x.groundType == groundType) ?? new AllowedClubTypesOnGroundTypes { groundType = groundType, clubTypes = Singleton<GolfClubs>.Instance.clubs.Select(x => x.type).ToList() };
     }
 
     public bool IsAllowedClubTypeOnGroundType(GolfClubType clubType, GroundType groundType)

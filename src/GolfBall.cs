@@ -54,7 +54,8 @@ public class GolfBall : MonoBehaviour {
 		var golfBallVelocity = rigidbody.velocity.magnitude;
 		if(golfBallVelocity < lowVelocityInducedDragThreshold) {
 			rigidbody.drag += lowVelocityInducedDragIncreaseFactor * Time.fixedDeltaTime;
-			rigidbody.angularDrag += (1.0f/golfBallVelocity) * lowVelocityInducedDragIncreaseFactor * Time.fixedDeltaTime;
+			if(golfBallVelocity > 0)
+				rigidbody.angularDrag += (1.0f/golfBallVelocity) * lowVelocityInducedDragIncreaseFactor * Time.fixedDeltaTime;
 		}
 	}
 

@@ -25,7 +25,7 @@ public class LegalItemsManager : MonoBehaviour
             temp.transform.localScale = new Vector3(1,1,1);
             
             // reset rotation and position
-            temp.transform.localRotation= new Quaternion(0,0,0,0);
+            temp.transform.localRotation= Quaternion.identity;
             temp.transform.localPosition = new Vector3(i * 50, 0, 0);
 
             goLegalItems.Add(temp);

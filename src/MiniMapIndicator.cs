@@ -49,16 +49,16 @@ public class MiniMapIndicator : MonoBehaviour
         fCourseBottomLeftY = goBottomLeft.transform.position.x;
 
         int iMiniMapNumber = HoleInfo.Instance.holeNumber;
+        if (iMiniMapNumber > 18)
+        {
+            iMiniMapNumber = iMiniMapNumber - 18;
+        }
+
         string sTemp;
         sTemp = iMiniMapNumber.ToString();
         if (iMiniMapNumber < 10)
         {
             sTemp = "0" + sTemp;
-        }
-
-        if (iMiniMapNumber > 18)
-        {
-            iMiniMapNumber = iMiniMapNumber - 18;
         }
 
         // Loads the right mini map, held in the Golf Course atlas

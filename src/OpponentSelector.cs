@@ -37,6 +37,7 @@ public class OpponentSelector : MonoBehaviour
 	public void Initialise()
 	{
 		iCurrentPos = 0;
+		bInShow = false; // a popup stopped by Back never ended its show
 		for(int i=0; i<bSelectedAI.Length; i++)
 		{
 			bSelectedAI[i] = false;

@@ -18,11 +18,12 @@ public class ChallengeTests : GameTest
 		Start("Main Menu");
 		Run("click Challenge", "click Start", "wait 0.2");
 		Assert.Contains("Popup: Please fill in your NAME", Run("look"));
-		Assert.Contains("Popup: Please fill in your SURNAME", Run("type Name Bob", "click Start", "wait 0.2", "look"));
+		Assert.Contains("Popup: Please fill in your SURNAME", Run("type Name Bob|", "click Start", "wait 0.2", "look"));
 		Assert.Contains("Popup: Please enter a valid EMAIL", Run("type Surname Smith", "type Email bob@example", "click Start", "wait 0.2", "look"));
 		Assert.Contains("CountryItem(Clone): Ireland", Run("wait 3", "look"));
 
-		string details = Run("type Email bob@example.com", "click Start", "wait 0.2", "look");
+		string details = Run("type Email bob@example.com|", "click Start", "wait 0.2", "look");
+		Assert.Equal("bob@example.com", GameStatic.cdChallengeData.sEmail);
 		Assert.Contains("Title: Spring Challenge", details);
 		Assert.Contains("Prize: A new set of golf clubs", details);
 		Assert.Contains("EndDate: Competition ends: 31/12/2099", details);

@@ -92,6 +92,9 @@ public class MenuTests : GameTest
 	public void OpponentSelectorNeedsALocalGolferThenSavesTheNewOpenAndLoadsThePracticeHole()
 	{
 		Start("Main Menu");
+		Run("click Open", "click FacebookGolfers", "wait 0.3", "click Back", "click Open");
+		Assert.Contains("ComingSoonBackground [popup] alpha 0.9", Run("click FacebookGolfers", "wait 0.9", "look"));
+		Run("wait 2.5", "click Back");
 		Run("click Open", "click AIGolfers");
 		Assert.Contains("GolferName1: Steele", Run("look"));
 		Assert.Contains("GolferName1: Davies", Run("click Right", "look"));

@@ -39,6 +39,12 @@ public class RuleTests : GameTest
 		Assert.Equal("Wedge", GolfClubs.Instance.GetMinDistanceClubOfAllowedTypes(rough).name);
 		Assert.Equal("Iron", GolfClubs.Instance.GetMaxDistanceClubOfAllowedTypes(rough).name);
 		Assert.False(utilities.IsAllowedClubTypeOnGroundType(GolfClubType.Driver, GroundType.Fairway));
+
+		Assert.Equal("Wood", utilities.GetOptimalGolfClubForDistanceOnGroundType(150, GroundType.NotAssigned).name);
+		GameObject ball = new GameObject("OnTheUnassignedFairway");
+		ball.transform.position = new Vector3(-300, 0, 0);
+		Vector3 target = utilities.GetRecommendedTargetedPosition(GameObject.Find("HoleReference").transform, ball.transform);
+		Assert.Equal(GroundType.Green, utilities.GetGroundTypeAtPosition(target));
 	}
 
 	[Fact]
@@ -66,6 +72,10 @@ public class RuleTests : GameTest
 		Assert.Equal(new Vector3(0, -map.fBackgroundHeight, 0), map.WorldCoordToMiniMapCoord(map.goBottomLeft.transform.position));
 		Assert.True(map.goBallMarker1.activeSelf);
 		Assert.False(map.goBallMarker2.activeSelf);
+
+		HoleInfo.Instance.holeNumber = 24;
+		map.Initialise();
+		Assert.Equal("hole06_minimap", map.goBackGround.GetComponent<UISprite>().spriteName);
 	}
 
 	[Fact]
@@ -136,6 +146,13 @@ public class RuleTests : GameTest
 		GameStatic.LoadNextHoleScene();
 		Assert.Equal("Winner", Application.loadedLevelName);
 		Assert.False(PlayerPrefConstants.EvaluateSet(PlayerPrefConstants.sPrefTAOActive));
+
+		GameStatic.tournament = GameStatic.Tournament.World;
+		GameStatic.holesToPlay = GameStatic.WorldHoleSceneNames;
+		GameStatic.iCurrentHoleIndex = 2;
+		Scenes.LoadSceneAsync("H2");
+		GameStatic.LoadNextHoleScene();
+		Assert.Equal("Winner", Application.loadedLevelName);
 	}
 
 	[Fact]
