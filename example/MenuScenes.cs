@@ -143,7 +143,7 @@ public static class MenuScenes
 
 		ChallengeScreens challenge = Screen<ChallengeScreens>("Challenge", root, out parent);
 		challenge.MainMenu = manager;
-		challenge.csConnecting = Build.Add<ConnectiıngScreen>("Connecting", parent);
+		challenge.csConnecting = Build.Add<ConnectingScreen>("Connecting", parent);
 		Build.Label("ConnectingText", challenge.csConnecting.gameObject, "Connecting...");
 		challenge.dsDetailsScreen = Details(parent, challenge);
 		challenge.cdsChallengeDetails = Build.Add<ChallengeDetailsScreen>("ChallengeDetails", parent);

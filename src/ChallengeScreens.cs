@@ -14,7 +14,7 @@ public class ChallengeScreens : UIScreen {
 	// make sure that eveything must go throug this one.
 	public MainMenuManager MainMenu;
 
-	public ConnectiıngScreen csConnecting;
+	public ConnectingScreen csConnecting;
 	public DetailsScreen dsDetailsScreen;
 	public ChallengeDetailsScreen cdsChallengeDetails;
 	public NotAvailableScreen nasNotAvailable;
