@@ -156,7 +156,7 @@ public class GameUtilities : Singleton<GameUtilities>
         GroundType groundTypeOfTargetPosition = GameUtilities.Instance.GetGroundTypeAtPosition(targetPosition);
 
         float distanceBallToTargetPosition = Vector3.Distance(golfBallT.position, targetPosition);
-        float angleBallToTargetPosition = 57.295781f * Mathf.Atan2(targetPosition.z - golfBallT.position.z, targetPosition.x - golfBallT.position.x);
+        float angleBallToTargetPosition = Mathf.Rad2Deg * Mathf.Atan2(targetPosition.z - golfBallT.position.z, targetPosition.x - golfBallT.position.x);
 
         //we want the best position to hit so store valids in a collection sorted on distance to hole
         GameStatic.CurrentTargetAlternatives = new TargetAlternatives();
@@ -167,8 +167,8 @@ public class GameUtilities : Singleton<GameUtilities>
         {
             for (int h = 0; h < numberOfHorizontalRaycastsForRecommendedTargetedPosition; h++)
             {
-                float pct = (float)h / (float)numberOfHorizontalRaycastsForRecommendedTargetedPosition;
-                float vPct = (float)vChecks / (float)numberOfVerticalRaycastsForRecommendedTargetedPosition;
+                float pct = (float)h / numberOfHorizontalRaycastsForRecommendedTargetedPosition;
+                float vPct = (float)vChecks / numberOfVerticalRaycastsForRecommendedTargetedPosition;
 
                 float a = (pct - 0.5f) * coneAngleForRecommendedTargetedPosition;
                 float d = (1 - vPct) * distanceBallToTargetPosition;

@@ -238,7 +238,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		public const float Rad2Deg = 57.29578f; // the scripts' value, one ulp above 180f / PI
 		public const float Infinity = float.PositiveInfinity;
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
