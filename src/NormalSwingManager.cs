@@ -80,7 +80,7 @@ public class NormalSwingManager : SwingManager {
 		float perfectPower = (scaledDistance - GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.x)/
 							(GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.y - GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.x);
 		
-		float powerVariationMin = (float)-1 * Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statSwingPowerLow, GameManager.Instance.CurrentPlayerCharacter.statSwingPowerLowUp);
+		float powerVariationMin = -Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statSwingPowerLow, GameManager.Instance.CurrentPlayerCharacter.statSwingPowerLowUp);
 		float powerVariationMax = perfectPower * GameManager.Instance.CurrentPlayerCharacter.statSwingPowerHigh;
 
 		float fRandomVariation = Random.Range(powerVariationMin, powerVariationMax);

@@ -130,7 +130,7 @@ public class OverviewAimControl : MonoBehaviour
     {
         Vector3 wTempAim = Singleton<GameManager>.Instance.CurrentPlayerCharacter.AimedPosition;
         wTempAim.y = 0;
-        heightGrid.GetComponent<HeightGrid>().SetPosition(wTempAim);
+        heightGrid.SetPosition(wTempAim);
     }
 
 }

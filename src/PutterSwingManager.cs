@@ -67,8 +67,8 @@ public class PutterSwingManager : SwingManager {
 		float perfectPower = (scaledDistance - GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.x)/
 							(GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.y - GameManager.Instance.CurrentPlayersGolfClub.DriveRangeMeters.x);
 		
-		float powerVariationMin = (float)-1 * Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statPuttPowerLow, GameManager.Instance.CurrentPlayerCharacter.statPuttPowerLowUp);
-		float powerVariationMax = (float)1 * Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statPuttPowerHigh, GameManager.Instance.CurrentPlayerCharacter.statPuttPowerHighUp);
+		float powerVariationMin = -Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statPuttPowerLow, GameManager.Instance.CurrentPlayerCharacter.statPuttPowerLowUp);
+		float powerVariationMax = Mathf.Min(perfectPower * GameManager.Instance.CurrentPlayerCharacter.statPuttPowerHigh, GameManager.Instance.CurrentPlayerCharacter.statPuttPowerHighUp);
 		float fRandomVariation = Random.Range(powerVariationMin, powerVariationMax);
 		float randomPower = Mathf.Clamp(perfectPower + fRandomVariation, 0f, 1f);
 
