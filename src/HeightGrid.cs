@@ -92,20 +92,20 @@ public class HeightGrid : MonoBehaviour
 			}
             else
             {
-				for (int c = 0; c < particles.Length; c++)
+				for (int i = 0; i < particles.Length; i++)
                 {
-					ParticleSystem.Particle d = particles[c];
-					d.lifetime = float.MaxValue;
-					d.position += particles[c].velocity * Time.deltaTime;
+					ParticleSystem.Particle particle = particles[i];
+					particle.lifetime = float.MaxValue;
+					particle.position += particles[i].velocity * Time.deltaTime;
 					
-					float g = Vector3.Distance(d.position,particleLines[c].firstVertexPosition) / particleLines[c].DistanceBetweenVertices;
-					if(g > 1)
+					float lineProgress = Vector3.Distance(particle.position,particleLines[i].firstVertexPosition) / particleLines[i].DistanceBetweenVertices;
+					if(lineProgress > 1)
                     {
-						d.position = particleLines[c].firstVertexPosition + (g - 1) * particleLines[c].DistanceBetweenVertices * particleLines[c].DirectionToSecondVertex;
+						particle.position = particleLines[i].firstVertexPosition + (lineProgress - 1) * particleLines[i].DistanceBetweenVertices * particleLines[i].DirectionToSecondVertex;
 					}
 					
 
-					particles[c] = d;
+					particles[i] = particle;
 				}
 				gridParticleSystem.SetParticles(particles,particles.Length);
 			}
@@ -119,14 +119,14 @@ public class HeightGrid : MonoBehaviour
 		Ray ray = new Ray(Vector3.zero,Vector3.down);
 		
 		RaycastHit hit;
-		for (int c = 0; c < vertices.Length; c++)
+		for (int i = 0; i < vertices.Length; i++)
         {
-			Vector3 d = vertices[c];
-			ray.origin = mTransform.TransformPoint(d) + Vector3.up * 1000;
+			Vector3 vertex = vertices[i];
+			ray.origin = mTransform.TransformPoint(vertex) + Vector3.up * 1000;
 			Physics.Raycast(ray,out hit,float.MaxValue,1 << Layers.groundLayer);
-			d.y = hit.point.y;
+			vertex.y = hit.point.y;
 			
-			vertices[c] = d;
+			vertices[i] = vertex;
 		}
 		mesh.vertices = vertices;
 	}
@@ -143,31 +143,31 @@ public class HeightGrid : MonoBehaviour
 			mTransform.parent = null;
 		}
 		
-		Vector3 d = holePosition - golfBallPosition;
-		d.y = 0;
-		d.Normalize();
-		Vector3 e = golfBallPosition - d * squareSize * 0.5f;
-		e.y = holePosition.y;
-		float f = Vector3.Distance(e,holePosition);
-		verticalSquareCount = Mathf.CeilToInt(f / squareSize);
-		float g = verticalSquareCount * squareSize;
-		base.transform.localScale = Vector3.one;
-		base.transform.localRotation = Quaternion.identity;
-		Vector3 h = new Vector3(squareSize * horizontalSquareCount / renderer.bounds.size.x,1,g / renderer.bounds.size.z);
-		base.transform.localScale = h;
-		Vector3 i = holePosition - golfBallPosition;
-		i.y = 0;
-		i.Normalize();
-		base.transform.forward = i;
-		Vector3 j = e + i * g * 0.5f;
-		j.y = 0;
-		base.transform.position = j;
+		Vector3 directionToHole = holePosition - golfBallPosition;
+		directionToHole.y = 0;
+		directionToHole.Normalize();
+		Vector3 gridStart = golfBallPosition - directionToHole * squareSize * 0.5f;
+		gridStart.y = holePosition.y;
+		float distanceToHole = Vector3.Distance(gridStart,holePosition);
+		verticalSquareCount = Mathf.CeilToInt(distanceToHole / squareSize);
+		float gridLength = verticalSquareCount * squareSize;
+		transform.localScale = Vector3.one;
+		transform.localRotation = Quaternion.identity;
+		Vector3 gridScale = new Vector3(squareSize * horizontalSquareCount / renderer.bounds.size.x,1,gridLength / renderer.bounds.size.z);
+		transform.localScale = gridScale;
+		Vector3 gridForward = holePosition - golfBallPosition;
+		gridForward.y = 0;
+		gridForward.Normalize();
+		transform.forward = gridForward;
+		Vector3 gridCentre = gridStart + gridForward * gridLength * 0.5f;
+		gridCentre.y = 0;
+		transform.position = gridCentre;
 		if(rotateWithPlayer)
         {
 			if(tempHeightGridParentT == null)
             {
-				GameObject k = new GameObject("TempHeightGridParent");
-				tempHeightGridParentT = k.transform;
+				GameObject tempHeightGridParent = new GameObject("TempHeightGridParent");
+				tempHeightGridParentT = tempHeightGridParent.transform;
 			}
 			
 			tempHeightGridParentT.position = golfBallPosition;
@@ -177,10 +177,10 @@ public class HeightGrid : MonoBehaviour
 		
 		material.SetFloat("_SubdivisionX",horizontalSquareCount);
 		material.SetFloat("_SubdivisionY",verticalSquareCount);
-		Ray l = new Ray(heightReferenceTransform.position + Vector3.up * 100,Vector3.down);
-		RaycastHit m;
-		Physics.Raycast(l,out m,float.MaxValue,1 << Layers.groundLayer);
-		material.SetFloat("_ReferenceHeight",m.point.y);
+		Ray ray = new Ray(heightReferenceTransform.position + Vector3.up * 100,Vector3.down);
+		RaycastHit hit;
+		Physics.Raycast(ray,out hit,float.MaxValue,1 << Layers.groundLayer);
+		material.SetFloat("_ReferenceHeight",hit.point.y);
 		UpdateVertexHeights();
 		if(showParticles)
         {
@@ -217,10 +217,10 @@ public class HeightGrid : MonoBehaviour
 		}
 		
 		position.y = 0;
-		base.transform.localPosition = position;
-		base.transform.localScale = new Vector3(3, 1, 3);
-		base.transform.localRotation = Quaternion.identity;
-		base.transform.forward = forward;
+		transform.localPosition = position;
+		transform.localScale = new Vector3(3, 1, 3);
+		transform.localRotation = Quaternion.identity;
+		transform.forward = forward;
 		
 		material.SetFloat("_SubdivisionX",horizontalSquareCount);
 		material.SetFloat("_SubdivisionY",horizontalSquareCount);
@@ -231,18 +231,18 @@ public class HeightGrid : MonoBehaviour
 
     private void GenerateParticles()
     {
-		Vector3 b = mTransform.position - mTransform.forward * verticalSquareCount * squareSize * 0.5f - mTransform.right * horizontalSquareCount * squareSize * 0.5f;
+		Vector3 gridCorner = mTransform.position - mTransform.forward * verticalSquareCount * squareSize * 0.5f - mTransform.right * horizontalSquareCount * squareSize * 0.5f;
 		
-		Vector3[,] c = new Vector3[horizontalSquareCount + 1,verticalSquareCount + 1];
-		for (int d = 0; d < verticalSquareCount + 1; d++)
+		Vector3[,] groundPoints = new Vector3[horizontalSquareCount + 1,verticalSquareCount + 1];
+		for (int i = 0; i < verticalSquareCount + 1; i++)
         {
-			for (int e = 0; e < horizontalSquareCount + 1; e++)
+			for (int j = 0; j < horizontalSquareCount + 1; j++)
             {
-				Vector3 f = b + d * squareSize * mTransform.forward + e * squareSize * mTransform.right;
-				Ray g = new Ray(f + Vector3.up * 1000,Vector3.down);
-				RaycastHit h;
-				Physics.Raycast(g,out h,float.MaxValue,1 << Layers.groundLayer);
-				c[e,d] = h.point;
+				Vector3 gridPoint = gridCorner + i * squareSize * mTransform.forward + j * squareSize * mTransform.right;
+				Ray ray = new Ray(gridPoint + Vector3.up * 1000,Vector3.down);
+				RaycastHit hit;
+				Physics.Raycast(ray,out hit,float.MaxValue,1 << Layers.groundLayer);
+				groundPoints[j,i] = hit.point;
 			}
 		}
 		particleLines = new List<ParticleLine>();
@@ -250,36 +250,35 @@ public class HeightGrid : MonoBehaviour
         {
 			for (int j = 0; j < horizontalSquareCount + 1; j++)
             {
-				Vector3 k = c[j,i];
-				if(j > 0 && c[j - 1,i].y < k.y)
+				Vector3 groundPoint = groundPoints[j,i];
+				if(j > 0 && groundPoints[j - 1,i].y < groundPoint.y)
                 {
-					particleLines.Add(new ParticleLine(k,c[j - 1,i]));
+					particleLines.Add(new ParticleLine(groundPoint,groundPoints[j - 1,i]));
 				}
-				if(i > 0 && c[j,i - 1].y < k.y)
+				if(i > 0 && groundPoints[j,i - 1].y < groundPoint.y)
                 {
-					particleLines.Add(new ParticleLine(k,c[j,i - 1]));
+					particleLines.Add(new ParticleLine(groundPoint,groundPoints[j,i - 1]));
 				}
-				if(j < horizontalSquareCount && c[j + 1,i].y < k.y)
+				if(j < horizontalSquareCount && groundPoints[j + 1,i].y < groundPoint.y)
                 {
-					particleLines.Add(new ParticleLine(k,c[j + 1,i]));
+					particleLines.Add(new ParticleLine(groundPoint,groundPoints[j + 1,i]));
 				}
-				if(i < verticalSquareCount && c[j,i + 1].y < k.y)
+				if(i < verticalSquareCount && groundPoints[j,i + 1].y < groundPoint.y)
                 {
-					particleLines.Add(new ParticleLine(k,c[j,i + 1]));
+					particleLines.Add(new ParticleLine(groundPoint,groundPoints[j,i + 1]));
 				}
 			}
 		}
 		particles = new ParticleSystem.Particle[particleLines.Count];
-		for (int l = 0; l < particles.Length; l++)
+		for (int i = 0; i < particles.Length; i++)
         {
-			ParticleSystem.Particle n;
-			n = new ParticleSystem.Particle();
-			n.lifetime = float.MaxValue;
-			n.position = particleLines[l].firstVertexPosition;
-			n.velocity = (particleLines[l].firstVertexPosition.y - particleLines[l].secondVertexPosition.y) * particleLines[l].DirectionToSecondVertex * particleVelocity;
-			n.size = 0.1f;
-			n.color = Color.white;
-			particles[l] = n;
+			ParticleSystem.Particle particle = new ParticleSystem.Particle();
+			particle.lifetime = float.MaxValue;
+			particle.position = particleLines[i].firstVertexPosition;
+			particle.velocity = (particleLines[i].firstVertexPosition.y - particleLines[i].secondVertexPosition.y) * particleLines[i].DirectionToSecondVertex * particleVelocity;
+			particle.size = 0.1f;
+			particle.color = Color.white;
+			particles[i] = particle;
 		}
 	}
 
