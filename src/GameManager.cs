@@ -468,16 +468,16 @@ public class GameManager : Singleton<GameManager>
 		DemoGamePlayData[] arrDemoGamePlayData = new DemoGamePlayData[CurrentPlayerCharacter.HoleData.Count];
 		for(int iHoleDataIndex = 0; iHoleDataIndex < CurrentPlayerCharacter.HoleData.Count; ++iHoleDataIndex)
         {
-			DemoGamePlayData DemoGamePlayDataJunk = new DemoGamePlayData();
-			DemoGamePlayDataJunk.Accuracy = CurrentPlayerCharacter.HoleData[iHoleDataIndex].fShootAccuracy;
-			DemoGamePlayDataJunk.Power = CurrentPlayerCharacter.HoleData[iHoleDataIndex].fShootPower;
-			DemoGamePlayDataJunk.PosX = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.x;
-			DemoGamePlayDataJunk.PosY = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.y;
-			DemoGamePlayDataJunk.PosZ = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.z;
-			DemoGamePlayDataJunk.RotX = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.x;
-			DemoGamePlayDataJunk.RotY = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.y;
-			DemoGamePlayDataJunk.RotZ = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.z;
-			arrDemoGamePlayData[iHoleDataIndex] = DemoGamePlayDataJunk;
+			DemoGamePlayData NewDemoGamePlayData = new DemoGamePlayData();
+			NewDemoGamePlayData.Accuracy = CurrentPlayerCharacter.HoleData[iHoleDataIndex].fShootAccuracy;
+			NewDemoGamePlayData.Power = CurrentPlayerCharacter.HoleData[iHoleDataIndex].fShootPower;
+			NewDemoGamePlayData.PosX = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.x;
+			NewDemoGamePlayData.PosY = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.y;
+			NewDemoGamePlayData.PosZ = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Position.z;
+			NewDemoGamePlayData.RotX = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.x;
+			NewDemoGamePlayData.RotY = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.y;
+			NewDemoGamePlayData.RotZ = CurrentPlayerCharacter.HoleData[iHoleDataIndex].v3Rotation.z;
+			arrDemoGamePlayData[iHoleDataIndex] = NewDemoGamePlayData;
 		}
 		return arrDemoGamePlayData;
 	}

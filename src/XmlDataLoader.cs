@@ -7,8 +7,8 @@ public static class XmlDataLoader {
 
 	public static void PopulatePlayers () {
 		XmlDocument document = new XmlDocument();
-		TextAsset tile = (TextAsset)Resources.Load(sPlayersXmlPath, typeof(TextAsset));
-		document.LoadXml(tile.text);
+		TextAsset playersXml = (TextAsset)Resources.Load(sPlayersXmlPath, typeof(TextAsset));
+		document.LoadXml(playersXml.text);
 	}
 
 	public static void LoadXML () {
