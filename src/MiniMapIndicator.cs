@@ -32,7 +32,7 @@ public class MiniMapIndicator : MonoBehaviour
     public GameObject goTopRight;
     public GameObject goBottomLeft;    
 
-    bool[] iPlayersSelected = new bool[4];
+    bool[] bPlayersSelected = new bool[4];
         
     public void Initialise()
     {               
@@ -83,24 +83,24 @@ public class MiniMapIndicator : MonoBehaviour
         {            
         }
 
-        for (int i = 0; i < iPlayersSelected.Length; i++)
+        for (int i = 0; i < bPlayersSelected.Length; i++)
         {
-            iPlayersSelected[i] = false;
+            bPlayersSelected[i] = false;
         }
 
         for (int i = 0; i < GameStatic.players.Count; i++)
         {
             if (GameStatic.players[i].otType == OpponentSelector.OpponentType.Local)
             {
-                iPlayersSelected[GameStatic.players[i].iID] = true;
+                bPlayersSelected[GameStatic.players[i].iID] = true;
             }
         }
 
         // Get States
-        NGUITools.SetActive(goBallMarker1, iPlayersSelected[0]);
-        NGUITools.SetActive(goBallMarker2, iPlayersSelected[1]);
-        NGUITools.SetActive(goBallMarker3, iPlayersSelected[2]);
-        NGUITools.SetActive(goBallMarker4, iPlayersSelected[3]);        
+        NGUITools.SetActive(goBallMarker1, bPlayersSelected[0]);
+        NGUITools.SetActive(goBallMarker2, bPlayersSelected[1]);
+        NGUITools.SetActive(goBallMarker3, bPlayersSelected[2]);
+        NGUITools.SetActive(goBallMarker4, bPlayersSelected[3]);        
 
         // Set pivots to center so we can position it easily
         goBallMarker1.GetComponent<UISprite>().pivot = UIWidget.Pivot.Center;
