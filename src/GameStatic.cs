@@ -201,7 +201,7 @@ public class GameStatic
     public static AIPlayer SetAIDetails(int iIndex)
     {
         AIPlayer play = new AIPlayer(null, iIndex, PlayerNames[iIndex]
-            , OpponentSelector.OpponentType.AI); ;
+            , OpponentSelector.OpponentType.AI);
 
         #region Setup ai stats
         switch (iIndex)

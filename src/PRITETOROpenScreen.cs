@@ -9,8 +9,6 @@ public class PRITETOROpenScreen : UIScreen
 	{
 		if(uiParent != null) uiParent.SetActive(true);
 		
-		string sKey = PlayerPrefConstants.sPrefTAOShotsPlayerPrefix + "-1";
-
 		if(!PlayerPrefs.HasKey(PlayerPrefConstants.sPrefVersion))
 		{
 			PlayerPrefConstants.ResetTAO();
