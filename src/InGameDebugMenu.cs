@@ -10,7 +10,7 @@ public class InGameDebugMenu : MonoBehaviour
 	{
 		if( Singleton<GameManager>.Instance.CurrentPlayerCharacter != null) 
 		{
-			var buttonY = Screen.height - (35);
+			var buttonY = Screen.height - 35;
 
 			if(!golfClubMenuOpen) 
 			{
